@@ -678,6 +678,7 @@ public class GameManager : MonoBehaviour {
 			if(int.Parse(hs_get.text.ToString().Trim())==111){
 				print ("user created");
 				playerName = tentUser;
+				playerNameText.GetComponent<Text> ().text = playerName;
 				tentUser = null;
 				userNamePanel.SetActive (false);
 				loadingPanel.SetActive(false);
@@ -800,10 +801,10 @@ public class GameManager : MonoBehaviour {
 
 	public void ActivateAdhocPanel(string text, bool activateImage=false,bool activateYes=true, bool activateNo= true){
 		adhocPanel.SetActive (true);
-		GameObject.Find ("adhocImage").SetActive (activateImage);
+		adhocPanel.transform.Find ("adhocImage").gameObject.SetActive (activateImage);
 		adhocPanel.GetComponentInChildren<Text> ().text = text;
-		GameObject.Find ("adhoc - NO").SetActive (activateNo);
-		GameObject.Find ("adhoc - YES").SetActive (activateYes);
+		adhocPanel.transform.Find ("adhoc - NO").gameObject.SetActive (activateNo);
+		adhocPanel.transform.Find ("adhoc - YES").gameObject.SetActive (activateYes);
 	}
 
 	//invoked in Edit Inspector setup to Button 'Submit User => AssignTentativeName()-> Called in GetUser(String)=> Activates Panel or AddUser(String)

@@ -116,7 +116,7 @@ public class MultiGameManager : MonoBehaviour {
 			playerName = null;
 			PlayerPrefs.SetString("pName",playerName);
 		}
-		if(playerName==null||playerName==string.Empty){
+		if(playerName!=null&&playerName!=string.Empty){
 			if(Time.time-lastUpdate>=4){
 				double a = money;
 				if(money>=1000000000){
@@ -133,6 +133,7 @@ public class MultiGameManager : MonoBehaviour {
 				rateText.text = (rate.ToString("n2"));
 				lastUpdate = Time.time;
 			}
+			calcMoney();
 		}
 		if(itemReady){
 			print(itemName+ " called from if item ready");
@@ -298,10 +299,10 @@ public class MultiGameManager : MonoBehaviour {
 	
 	public void ActivateAdhocPanel(string text, bool activateImage = false, bool activateYes = true, bool activateNo = true){
 		adhocPanel.SetActive(true);
-		GameObject.Find("adhocImage").SetActive(activateImage);
+		adhocPanel.transform.Find("adhocImage").gameObject.SetActive(activateImage);
 		adhocPanel.GetComponentInChildren<Text>().text = text;
-		GameObject.Find("adhoc - NO").SetActive(activateNo);
-		GameObject.Find("adhoc - YES").SetActive(activateYes);
+		adhocPanel.transform.Find("adhoc - NO").gameObject.SetActive(activateNo);
+		adhocPanel.transform.Find("adhoc - YES").gameObject.SetActive(activateYes);
 	}//activateadhoc
 
 	public void ShowAd(string zone = ""){

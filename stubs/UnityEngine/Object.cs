@@ -2,6 +2,7 @@
 // MonoBehaviour and Transform, with only the members the game's scripts call.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -132,6 +133,11 @@ namespace UnityEngine
 				}
 			}
 			return default(T);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return components.OfType<T>().ToArray();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -284,6 +290,13 @@ namespace UnityEngine
 					value.children.Add(this);
 				}
 			}
+		}
+
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
 		}
 
 		// A direct child by name, active or not.
