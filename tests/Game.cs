@@ -113,6 +113,20 @@ public static class Game
 		return Host.FindAny(name).GetComponent<T>();
 	}
 
+	// Sets a column on the server stand-in, as an earlier game would have saved it.
+	public static void Save(string player, string page, object value)
+	{
+		Ask(page + ".php?Name=" + player + "&Value=" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	// The game started again with the same prefs file, one second in.
+	public static GameManager Resume(string prefs)
+	{
+		Start(prefs);
+		Wait(1);
+		return Get<GameManager>("GameManager");
+	}
+
 	public static string Value(string player, string column)
 	{
 		return Ask("displayValues.php?name=" + player + "&value=" + column);

@@ -10,7 +10,9 @@ namespace UnityEngine
 	{
 		internal bool destroyed;
 
-		public string name { get; set; }
+		string objectName;
+
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		// As in Unity, a destroyed object reads as null.
 		public static implicit operator bool(Object o)
@@ -218,6 +220,9 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 
 		public Transform transform { get { return gameObject.transform; } }
+
+		// A component goes by its object's name.
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>()
 		{
