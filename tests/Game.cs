@@ -31,6 +31,7 @@ public static class Game
 		url = "http://127.0.0.1:" + port;
 		string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
 		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --urls " + url) { RedirectStandardOutput = true });
+		server.BeginOutputReadLine();
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
 		HttpClient.DefaultProxy = new WebProxy(url);
 		for (int i = 0; i < 100 && Ask("checkUser.php?Name=") == null; i++) {
@@ -44,7 +45,8 @@ public static class Game
 			}
 		}
 		Scenes.Register();
-		Host.log = Environment.GetEnvironmentVariable("GAME_LOG") != null ? Console.Error : TextWriter.Null;
+		string logFile = Environment.GetEnvironmentVariable("GAME_LOG");
+		Host.log = logFile != null ? new StreamWriter(logFile) { AutoFlush = true } : TextWriter.Null;
 	}
 
 	// A page of the server stand-in, asked directly.

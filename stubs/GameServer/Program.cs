@@ -10,7 +10,9 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
-WebApplication app = WebApplication.Create(args);
+WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
+builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+WebApplication app = builder.Build();
 ILogger log = app.Logger;
 Dictionary<string, Dictionary<string, string>> players = new Dictionary<string, Dictionary<string, string>>();
 string[] textColumns = { "Message", "Referred", "RegId", "Provider" };
