@@ -121,6 +121,7 @@ app.MapGet("/{page}.php", (string page, HttpRequest request) => {
 	string answer;
 	lock (players) {
 		answer = Answer(page, request.Query);
+		log.LogInformation("{page}{query} -> {answer}", page, request.QueryString, answer ?? "404");
 	}
 	return answer == null ? Results.NotFound() : Results.Text(answer);
 });
