@@ -68,43 +68,45 @@ public static class Scenes
 		return With<InputField>(name, parent);
 	}
 
-	// The parts both scenes share, handed to their game manager.
+	// The parts both scenes share, handed to their game manager's fields of the same names.
 	class Hud
 	{
-		public Text money, rate, bailouts;
-		public GameObject playerName, messages, confirm, adhoc, ad, loading, username, actionPanel;
-		public InputField nameField;
+		public Text moneyText, rateText, bailoutsText;
+		public GameObject playerNameText, messageBox, confirmPanel, adhocPanel, adPanel, loadingPanel, userNamePanel, actionPanel;
+		public InputField inputNameField;
 	}
 
-	static Hud Common(string[] options)
+	static void Common(MonoBehaviour gm, string[] options)
 	{
 		Hud hud = new Hud();
-		hud.money = With<Text>("MoneyText");
-		hud.money.gameObject.AddComponent<Animator>();
-		hud.rate = With<Text>("RateText");
-		hud.rate.gameObject.AddComponent<Animator>();
-		hud.bailouts = With<Text>("BailoutsText");
-		hud.playerName = With<Text>("PlayerName").gameObject;
+		hud.moneyText = With<Text>("MoneyText");
+		hud.moneyText.gameObject.AddComponent<Animator>();
+		hud.rateText = With<Text>("RateText");
+		hud.rateText.gameObject.AddComponent<Animator>();
+		hud.bailoutsText = With<Text>("BailoutsText");
+		hud.playerNameText = With<Text>("PlayerName").gameObject;
 		Action action = With<Action>("ActionLogo");
 		action.actionImages = new Sprite[] { new Sprite("action off"), new Sprite("action on") };
 		action.gameObject.AddComponent<Image>();
 		action.gameObject.AddComponent<Animator>();
-		hud.messages = Panel("Messages", false);
-		hud.confirm = Panel("ConfirmPanel");
-		hud.adhoc = Panel("Adhoc Panel");
-		With<Image>("adhocImage", hud.adhoc);
-		With<Button>("adhoc - NO", hud.adhoc);
-		With<Button>("adhoc - YES", hud.adhoc);
-		hud.ad = Panel("Ad Panel");
-		hud.loading = Panel("Loading", false, "Loading...");
-		hud.username = Panel("Username Panel", true, "Choose a username");
-		hud.nameField = Field("Name Field", hud.username);
+		hud.messageBox = Panel("Messages", false);
+		hud.confirmPanel = Panel("ConfirmPanel");
+		hud.adhocPanel = Panel("Adhoc Panel");
+		With<Image>("adhocImage", hud.adhocPanel);
+		With<Button>("adhoc - NO", hud.adhocPanel);
+		With<Button>("adhoc - YES", hud.adhocPanel);
+		hud.adPanel = Panel("Ad Panel");
+		hud.loadingPanel = Panel("Loading", false, "Loading...");
+		hud.userNamePanel = Panel("Username Panel", true, "Choose a username");
+		hud.inputNameField = Field("Name Field", hud.userNamePanel);
 		hud.actionPanel = Panel("Action Panel");
 		With<Image>("ActionImage", hud.actionPanel);
 		foreach (string option in options) {
 			Label(option + "Text", With<Button>(option + "Option", hud.actionPanel).gameObject);
 		}
-		return hud;
+		foreach (System.Reflection.FieldInfo field in typeof(Hud).GetFields()) {
+			gm.GetType().GetField(field.Name).SetValue(gm, field.GetValue(hud));
+		}
 	}
 
 	static void Squares<T>() where T : Component, new()
@@ -124,20 +126,8 @@ public static class Scenes
 	static void Landing()
 	{
 		GameManager gm = With<GameManager>("GameManager");
-		Hud hud = Common(new string[] { "Sell", "Upgrade", "Insure" });
-		gm.moneyText = hud.money;
-		gm.rateText = hud.rate;
-		gm.bailoutsText = hud.bailouts;
-		gm.playerNameText = hud.playerName;
-		gm.messageBox = hud.messages;
-		gm.confirmPanel = hud.confirm;
-		gm.adhocPanel = hud.adhoc;
-		gm.adPanel = hud.ad;
-		gm.loadingPanel = hud.loading;
-		gm.userNamePanel = hud.username;
+		Common(gm, new string[] { "Sell", "Upgrade", "Insure" });
 		gm.userNamePanel.SetActive(true);
-		gm.inputNameField = hud.nameField;
-		gm.actionPanel = hud.actionPanel;
 		gm.splashPanel = Panel("Splash", false, "Welcome");
 		gm.multiPanel = Panel("MultiPanel");
 		With<Image>("MultiImage", gm.multiPanel);
@@ -223,19 +213,7 @@ public static class Scenes
 	static void Multiplayer()
 	{
 		MultiGameManager gm = With<MultiGameManager>("GameManager");
-		Hud hud = Common(new string[] { "TakeOver", "Sabotage", "JointVenture" });
-		gm.moneyText = hud.money;
-		gm.rateText = hud.rate;
-		gm.bailoutsText = hud.bailouts;
-		gm.playerNameText = hud.playerName;
-		gm.messageBox = hud.messages;
-		gm.confirmPanel = hud.confirm;
-		gm.adhocPanel = hud.adhoc;
-		gm.adPanel = hud.ad;
-		gm.loadingPanel = hud.loading;
-		gm.userNamePanel = hud.username;
-		gm.inputNameField = hud.nameField;
-		gm.actionPanel = hud.actionPanel;
+		Common(gm, new string[] { "TakeOver", "Sabotage", "JointVenture" });
 		gm.goBackPanel = Panel("GoBack Panel", false);
 		Squares<MultiLoadSector>();
 	}

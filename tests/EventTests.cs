@@ -13,10 +13,7 @@ public class EventTests
 	// A player with a rate, nothing open: events may roll.
 	static GameManager Earning(double money, out string name, out string prefs)
 	{
-		name = Game.NewPlayer(out prefs);
-		Game.Save(name, "addMoney", money);
-		Game.Save(name, "addRate", 20);
-		GameManager gm = Game.Resume(prefs);
+		GameManager gm = Game.Returning(money, 20, out name, out prefs);
 		Game.Do("close Messages");
 		return gm;
 	}

@@ -129,6 +129,15 @@ public static class Game
 		return Get<GameManager>("GameManager");
 	}
 
+	// A player who registered earlier, started again with this money and rate on the server.
+	public static GameManager Returning(double money, float rate, out string name, out string prefs)
+	{
+		name = NewPlayer(out prefs);
+		Save(name, "addMoney", money);
+		Save(name, "addRate", rate);
+		return Resume(prefs);
+	}
+
 	public static string Value(string player, string column)
 	{
 		return Ask("displayValues.php?name=" + player + "&value=" + column);

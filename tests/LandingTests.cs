@@ -27,10 +27,8 @@ public class LandingTests
 	[Fact]
 	public void ResumeLoadsTheSavedGameAndRebuildsTheBuildings()
 	{
-		string prefs;
-		string name = Game.NewPlayer(out prefs);
-		Game.Save(name, "addMoney", 3000000);
-		GameManager gm = Game.Resume(prefs);
+		string name, prefs;
+		GameManager gm = Game.Returning(3000000, 0, out name, out prefs);
 		Game.Do("open \"Buildings Panel\"", "call \"Buy Skyscraper 1\" setBuilding", "click Ground16", "call GameManager Confirm", "wait 0.5");
 		Host.Quit();
 		Game.Save(name, "addBailouts", 2);
@@ -51,11 +49,8 @@ public class LandingTests
 	[Fact]
 	public void MoneyGrowsByTheRateWithMilestonesAndBailouts()
 	{
-		string prefs;
-		string name = Game.NewPlayer(out prefs);
-		Game.Save(name, "addMoney", 4999000);
-		Game.Save(name, "addRate", 20);
-		GameManager gm = Game.Resume(prefs);
+		string name, prefs;
+		GameManager gm = Game.Returning(4999000, 20, out name, out prefs);
 		double before = gm.money;
 		int frame = Host.frameCount;
 		Game.Wait(3.2f);
@@ -110,10 +105,8 @@ public class LandingTests
 	[Fact]
 	public void TheEightAssetsAreBoughtAtOnceAndOnlyOnce()
 	{
-		string prefs;
-		string name = Game.NewPlayer(out prefs);
-		Game.Save(name, "addMoney", 20000000);
-		GameManager gm = Game.Resume(prefs);
+		string name, prefs;
+		GameManager gm = Game.Returning(20000000, 0, out name, out prefs);
 		Game.Do("open \"Buildings Panel\"", "call \"Buy Helicopter\" setBuilding");
 		Assert.Equal(20000000 - 500000, gm.money, 100.0);
 		Assert.Equal(25, gm.rate);
@@ -134,10 +127,8 @@ public class LandingTests
 	[Fact]
 	public void ActionModeOpensTheActionPanelWithPrices()
 	{
-		string prefs;
-		string name = Game.NewPlayer(out prefs);
-		Game.Save(name, "addMoney", 400000);
-		Game.Resume(prefs);
+		string name, prefs;
+		Game.Returning(400000, 0, out name, out prefs);
 		Game.Do("open \"Buildings Panel\"", "call \"Buy Residential Apartments\" setBuilding", "click Ground5", "call GameManager Confirm",
 			"call GameManager InactivateConfirmPanel", "wait 0.5",
 			"close Messages", "click ResidentialApartments");
