@@ -10,13 +10,6 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
-
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
 	}
 
 	public struct Quaternion
@@ -117,13 +110,11 @@ namespace UnityEngine
 		}
 	}
 
+	// No sound is played here.
 	public class AudioSource : Behaviour
 	{
-		public int plays;
-
 		public void Play()
 		{
-			plays++;
 		}
 	}
 
