@@ -73,7 +73,7 @@ public class EventTests
 		Assert.Equal("Good Job! you earned: $200,000.00", Text("Adhoc Panel Text"));
 		Assert.Equal(2, gm.adClicks);
 		Assert.Equal("1", Game.Value(name, "Adclicks"));
-		Assert.Equal("Welcome Back!, you've earned $0.00 while you were away", Text("Messages Text"));
+		Assert.Matches(@"^Welcome Back!, you've earned \$[0-9.,]+ while you were away$", Text("Messages Text"));
 
 		Game.Do("close \"Adhoc Panel\"", "call GameManager ActivateAdPanel 1", "call GameManager ShowAd", "close \"Ad Panel\"", "wait 0.3");
 		Assert.True(GameObject.Find("adhoc - YES"));

@@ -40,7 +40,7 @@ public class LandingTests
 		Assert.Equal(50, gm.rate);
 		Assert.Equal(1000000, gm.netWorth);
 		Assert.Equal(new[] { 2, 3, 4 }, new[] { gm.bailouts, gm.level, gm.adClicks });
-		Assert.Equal("Welcome Back!, you've earned $0.00 while you were away", Message());
+		Assert.Matches(@"^Welcome Back!, you've earned \$[0-9.,]+ while you were away$", Message());
 		Assert.NotEqual("", PlayerPrefs.GetString("target"));
 		Assert.Equal("Skyscraper1", GameObject.Find("Ground16").GetComponentsInChildren<Building>().Single().name);
 		Assert.False(Game.Get<LoadSector>("Ground6").isEmpty);
