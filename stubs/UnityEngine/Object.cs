@@ -109,18 +109,18 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Host.objects) {
-				if (go && go.name == name && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
+			return FirstActive(go => go.name == name);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
+			return FirstActive(go => go.tag == tag);
+		}
+
+		static GameObject FirstActive(System.Predicate<GameObject> match)
+		{
 			foreach (GameObject go in Host.objects) {
-				if (go && go.tag == tag && go.activeInHierarchy) {
+				if (go && go.activeInHierarchy && match(go)) {
 					return go;
 				}
 			}
