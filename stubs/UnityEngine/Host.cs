@@ -189,7 +189,7 @@ namespace UnityEngine
 			foreach (Pending c in coroutines.ToArray()) {
 				if (!c.owner) {
 					coroutines.Remove(c);
-				} else if (c.waitingOn is WWW request ? request.isDone : c.frame < frameCount) {
+				} else if (c.frame < frameCount && (!(c.waitingOn is WWW request) || request.isDone)) {
 					Step(c);
 				}
 			}
