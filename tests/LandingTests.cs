@@ -31,6 +31,7 @@ public class LandingTests
 		GameManager gm = Game.Returning(3000000, 0, out name, out prefs);
 		Game.Do("open \"Buildings Panel\"", "call \"Buy Skyscraper 1\" setBuilding", "click Ground16", "call GameManager Confirm", "wait 0.5");
 		Host.Quit();
+		Host.WaitForRequests(10000);
 		Game.Save(name, "addBailouts", 2);
 		Game.Save(name, "addLevel", 3);
 		Game.Save(name, "addAdClicks", 4);
@@ -182,6 +183,7 @@ public class LandingTests
 		string name, prefs;
 		WithGasStation(out name, out prefs);
 		Host.Quit();
+		Host.WaitForRequests(10000);
 		Game.Save(name, "addMoney", 10000);
 		GameManager gm = Game.Resume(prefs);
 		Game.Do("close Messages", "call ActionLogo ToggleAction", "click GasStation", "call GameManager UpgradeBuilding");
