@@ -13,13 +13,11 @@ public class Blank : MonoBehaviour
 		// Start is called before the first frame update
 		void Start() 
 		{
-			colorLessAlpha.a = 105;
+			colorLessAlpha.a = 105 / 255f;
 
 			// If building not bought, then indicate by darkening the color;
 			gameObject.GetComponent<SpriteRenderer>().color = colorLessAlpha;
 
-			// Trimmed here but not in OnMouseDown, so names with surrounding spaces can show as
-			// owned yet report not owned.
 			if (PlayerPrefs.GetString(gameObject.name.Trim()) == gameObject.name.Trim())
 			{
 				colorLessAlpha.a = 255;
@@ -40,7 +38,7 @@ public class Blank : MonoBehaviour
 			// GameObject.Find returns only active objects, so an open panel blocks the message.
 			if (Action.ActionOn && GameObject.Find("Buildings Panel") == false) 
 			{
-				if (PlayerPrefs.GetString(gameObject.name) != gameObject.name)
+				if (PlayerPrefs.GetString(gameObject.name.Trim()) != gameObject.name.Trim())
 				{
 					GameObject.Find("GameManager").GetComponent<GameManager>().ActivateMessageBox("You do not own the " + name + " yet.", 10);
 				}

@@ -31,6 +31,8 @@ public class Building : MonoBehaviour {
 			}
 		
 		
+		} else {
+			GetComponent<PolygonCollider2D>().enabled = true;
 		}
 	}
 

@@ -192,6 +192,11 @@ public class GameManager : MonoBehaviour {
 		StartCoroutine (GetTargetUser ());
 	}
 
+	void OnDestroy() {
+		UTNotifications.Manager.Instance.OnSendRegistrationId -= SendRegistrationId;
+		UTNotifications.Manager.Instance.OnNotificationsReceived -= OnNotificationsReceived;
+	}
+
 	protected void Initialize() {
 		Manager manager = Manager.Instance;
 		bool rc = manager.Initialize(true, 0, false);
@@ -250,6 +255,8 @@ public class GameManager : MonoBehaviour {
 
 		if (Advertisement.isReady(zone)) {
 			Advertisement.Show(zone, options);
+		} else {
+			adFinished = true;
 		}
 	}
 
@@ -668,7 +675,7 @@ public class GameManager : MonoBehaviour {
 
     public IEnumerator AddUser(string tentUser) {
 		addingUser = true;
-		myURL = "http://www.game-server.example/addUser.php?Name="+ tentUser;
+		myURL = "http://www.game-server.example/addUser.php?Name="+ WWW.EscapeURL(tentUser);
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -688,11 +695,12 @@ public class GameManager : MonoBehaviour {
 				print ("user not created");
 			}
 		}
+		addingUser = false;
 	}
 
 	public IEnumerator GetUser(string tentUser){
 		value = "Money";
-		myURL = "http://www.game-server.example/checkUser.php?Name="+ tentUser + "&Value=" + value;
+		myURL = "http://www.game-server.example/checkUser.php?Name="+ WWW.EscapeURL(tentUser) + "&Value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -714,7 +722,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public IEnumerator GetTargetUser(){
-		myURL = "http://www.game-server.example/getTarget.php?networth="+ netWorth + "&Value=" + playerName;
+		myURL = "http://www.game-server.example/getTarget.php?networth="+ netWorth + "&Value=" + WWW.EscapeURL(playerName);
 		moneyText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -989,7 +997,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetMoney() {
 		value = "Money";
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		moneyText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -1009,7 +1017,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetTimeDiff() {
 		value = "Last";
-		myURL = "http://www.game-server.example/getTimeDiff.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/getTimeDiff.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1027,7 +1035,7 @@ public class GameManager : MonoBehaviour {
 	public IEnumerator GetRate() {
 		value = "Rate";
 		float tRate;
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1043,7 +1051,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetNetWorth() {
 		value = "NetWorth";
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1060,7 +1068,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetLevel() {
 		value = "Level";
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1076,7 +1084,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetBailouts() {
 		value = "Bailouts";
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		bailoutsText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -1094,7 +1102,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetAdClicks() {
 		value = "Adclicks";
-		myURL = "http://www.game-server.example/displayValues.php?name="+ playerName + "&value=" + value;
+		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1110,7 +1118,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetItem(string itemName) {
 		value = itemName;
-		myURL = "http://www.game-server.example/getItem.php?name="+ playerName + "&column=" + value;
+		myURL = "http://www.game-server.example/getItem.php?name="+ WWW.EscapeURL(playerName) + "&column=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null)
@@ -1152,7 +1160,7 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.SetString ("ActionArrowLeft", "ActionArrowLeft");
 		money = money + sellingBuildingAmount;
-		netWorth = netWorth - sellingBuildingAmount/.8f - sellingBuildingAmount;
+		netWorth = netWorth - sellingBuildingAmount/.8f + sellingBuildingAmount;
 		moneyAnimator.SetTrigger("Blink");
 		sellingRate = sellingBuildingAmount / .8f / dividingRate;
 		rate = rate - sellingRate;
@@ -1163,6 +1171,7 @@ public class GameManager : MonoBehaviour {
 		StartCoroutine (AddItem (playerName, sellingBuilding, 0));
 		StartCoroutine (AddToMap (playerName, sellingBuildingSquare, ""));
 		print (sellingGameObject);
+		sellingGameObject.SetActive (false);
 		Destroy (sellingGameObject);
 		print(sellingBuildingSquare);
 		if (!GameObject.Find (sellingBuilding)) {
@@ -1234,7 +1243,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator FillMap() {
 		buildingsDB = null;
-		myURL = "http://www.game-server.example/fillMap.php?name=" + playerName;
+		myURL = "http://www.game-server.example/fillMap.php?name=" + WWW.EscapeURL(playerName);
 		WWW has_get = new WWW(myURL);
 		yield return has_get;
 		if(has_get.error != null)
@@ -1249,7 +1258,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetMessage() {
 		messageArray = null;
-		myURL = "http://www.game-server.example/displayValues.php?name=" + playerName + "&value=Message";
+		myURL = "http://www.game-server.example/displayValues.php?name=" + WWW.EscapeURL(playerName) + "&value=Message";
 		WWW has_get = new WWW(myURL);
 		yield return has_get;
 		if(has_get.error != null)
@@ -1263,7 +1272,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public IEnumerator GetReferred() {
-		myURL = "http://www.game-server.example/displayValues.php?name=" + playerName + "&value=Referred";
+		myURL = "http://www.game-server.example/displayValues.php?name=" + WWW.EscapeURL(playerName) + "&value=Referred";
 		WWW tas_get = new WWW(myURL);
 		yield return tas_get;
 		if(tas_get.error != null)
@@ -1305,7 +1314,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	IEnumerator AddReferrer(string name){ 
-		string post_url = "http://www.game-server.example/setReferrer.php?referrer="+ WWW.EscapeURL(name) + "&name=" + playerName;
+		string post_url = "http://www.game-server.example/setReferrer.php?referrer="+ WWW.EscapeURL(name) + "&name=" + WWW.EscapeURL(playerName);
 		WWW hs_post = new WWW(post_url);
 		yield return hs_post;
 		
@@ -1345,7 +1354,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	IEnumerator ReferFriend(string email){ 
-		string post_url = "http://www.game-server.example/mailFriend.php?em="+ WWW.EscapeURL(email) + "&name=" + playerName;
+		string post_url = "http://www.game-server.example/mailFriend.php?em="+ WWW.EscapeURL(email) + "&name=" + WWW.EscapeURL(playerName);
 		WWW hs_post = new WWW(post_url);
 		yield return hs_post;
 		

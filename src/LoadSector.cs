@@ -36,12 +36,17 @@ public class LoadSector : MonoBehaviour {
 
 	public void RemoveBuilding(){
 		string prevBuilding = buildingPlaced;
+		// Hidden first, since Destroy waits for the end of the frame and Find would still see it.
+		if (building) {
+			building.SetActive (false);
+		}
 		Destroy (building);
 		PlayerPrefs.SetString (gameObject.name, null);
 		// The insurance value is reset only when no object with this building's name is found.
 		if(!GameObject.Find (prevBuilding)){
 			PlayerPrefs.SetInt(prevBuilding+"Insurance",0);
 		}
+		isEmpty = true;
 
 		GameManager.items--;
 
@@ -218,6 +223,9 @@ public class LoadSector : MonoBehaviour {
 			ChooseBuilding.currentBuildingRate = 0.0f;
 			GameManager.isConfirmed = false;
 
+		} else {
+			GameManager.squareName = null;
+			GameManager.isConfirmed = false;
 		}
 				
 			}

@@ -45,7 +45,7 @@ public class MultiBuilding : MonoBehaviour {
 	/// </summary>
 	public IEnumerator GetMultiItem(string itemName) {
 		string value = itemName;
-		string myURL = "http://www.game-server.example/getItem.php?name=" + targetPlayer + "&column=" + value;
+		string myURL = "http://www.game-server.example/getItem.php?name=" + WWW.EscapeURL (targetPlayer) + "&column=" + value;
 		WWW hs_get = new WWW (myURL);
 		yield return hs_get;
 		

@@ -220,6 +220,7 @@ public class MultiGameManager : MonoBehaviour {
 		print("Insurance: "+isInsured);
 		if(ReturnCost(sellingBuilding)*0.80>money){
 			ActivateMessageBox("Sorry you don't have enough money for this",10);
+			return;
 		}
 		else if(!isInsured){
 			GameObject.Find("Action Panel").SetActive(false);
@@ -251,6 +252,7 @@ public class MultiGameManager : MonoBehaviour {
 		print("Insurance: "+isInsured);
 		if(ReturnCost(sellingBuilding)*0.35>money){
 			ActivateMessageBox("Sorry you don't have enough money for this",10);
+			return;
 		}
 		else if(!isInsured){
 			GameObject.Find("Action Panel").SetActive(false);
@@ -324,6 +326,7 @@ public class MultiGameManager : MonoBehaviour {
 
 			ActivateAdhocPanel("Good Job! you earned: $"+(adClicks*dividingRate).ToString("n0"),false,true,false);
 			adClicks++;
+			PlayerPrefs.SetInt("clicks",adClicks);
 
 			Debug.Log("Ad finished reward player");
 			break;
@@ -405,7 +408,7 @@ public class MultiGameManager : MonoBehaviour {
 
 		addingUser = true;
 
-		myURL = "http://game-server.example/addUser.php?Name="+tentUser;
+		myURL = "http://game-server.example/addUser.php?Name="+WWW.EscapeURL(tentUser);
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -424,7 +427,7 @@ public class MultiGameManager : MonoBehaviour {
 	}//adduser
 	public IEnumerator GetUser(string tentUser){
 		value = "Money";
-		myURL = "http://game-server.example/checkUser.php?Name="+ tentUser + "&Value=" + value;
+		myURL = "http://game-server.example/checkUser.php?Name="+ WWW.EscapeURL(tentUser) + "&Value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -444,7 +447,7 @@ public class MultiGameManager : MonoBehaviour {
 		isDone = true;
 	}//getuser
 	public IEnumerator GetTargetUser(){
-		myURL = "http://game-server.example/getTarget.php?networth="+netWorth+"&Value="+playerName;
+		myURL = "http://game-server.example/getTarget.php?networth="+netWorth+"&Value="+WWW.EscapeURL(playerName);
 		moneyText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -503,7 +506,7 @@ public class MultiGameManager : MonoBehaviour {
 	}//appquit
 
 	private IEnumerator AddMessage(string name, string action, string actor, string business, string square){
-		string post_url = "http://game-server.example/addMessage.php?Name=" + WWW.EscapeURL(name) +"&message="+ action + "_" +actor+ "_" +business+ "_" +square;
+		string post_url = "http://game-server.example/addMessage.php?Name=" + WWW.EscapeURL(name) +"&message="+ WWW.EscapeURL(action + "_" +actor+ "_" +business+ "_" +square);
 		WWW hs_post = new WWW(post_url);
 		yield return hs_post;
 		
@@ -662,7 +665,7 @@ if(money>1000000000000){
 	
 	public IEnumerator GetMoney(){
 		value="Money";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		moneyText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -678,7 +681,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetTargetMoney(){
 		value="Money";
-		myURL = "http://game-server.example/displayValues.php?name="+targetPlayerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(targetPlayerName) + "&value="+ value;
 		moneyText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -691,13 +694,17 @@ if(money>1000000000000){
 
 	public IEnumerator GetTimeDiff(){
 		value="Last";
-		myURL = "http://game-server.example/getTimeDiff.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/getTimeDiff.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
 			print("There was an error getting data "+hs_get.error);
 		}else{
 			timeDiff = int.Parse(hs_get.text);
+			// Waits for the six loads of the start, money and rate among them, which would undo the earnings.
+			while(numberLoaded<6){
+				yield return null;
+			}
 			money = money+timeDiff*rate*0.10;
 			
 		}//else
@@ -705,7 +712,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetRate(){
 		value ="Rate";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -720,7 +727,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetTargetRate(){
 		value ="Rate";
-		myURL = "http://game-server.example/displayValues.php?name="+targetPlayerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(targetPlayerName) + "&value="+ value;
 		
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -733,7 +740,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetNetWorth(){
 		value = "NetWorth";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -746,7 +753,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetTargetNetWorth(){
 		value = "NetWorth";
-		myURL = "http://game-server.example/displayValues.php?name="+targetPlayerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(targetPlayerName) + "&value="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -759,7 +766,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetLevel(){
 		value ="Level";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -774,7 +781,7 @@ if(money>1000000000000){
 	public IEnumerator GetBailouts(){
 		
 		value ="Bailouts";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		bailoutsText.text = "Loading...";
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -789,7 +796,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetAdClicks(){
 		value = "Adclicks";
-		myURL = "http://game-server.example/displayValues.php?name="+playerName + "&value="+ value;
+		myURL = "http://game-server.example/displayValues.php?name="+WWW.EscapeURL(playerName) + "&value="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -802,7 +809,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetMultiItem(string itemName){
 		value = itemName;
-		myURL = "http://game-server.example/getItem.php?name="+targetPlayerName + "&column="+ value;
+		myURL = "http://game-server.example/getItem.php?name="+WWW.EscapeURL(targetPlayerName) + "&column="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -823,7 +830,7 @@ if(money>1000000000000){
 
 	public IEnumerator GetItem(string itemName){
 		value = itemName;
-		myURL = "http://game-server.example/getItem.php?name="+playerName + "&column="+ value;
+		myURL = "http://game-server.example/getItem.php?name="+WWW.EscapeURL(playerName) + "&column="+ value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
 		if(hs_get.error != null){
@@ -930,7 +937,7 @@ if(money>1000000000000){
 		
 		playerNameText.GetComponent<Text>().text = "Targetplayer: "+targetPlayerName;
 		print(targetPlayerName + netWorth);
-		myURL = "http://game-server.example/fillMap.php?name="+targetPlayerName;
+		myURL = "http://game-server.example/fillMap.php?name="+WWW.EscapeURL(targetPlayerName);
 		WWW his_get = new WWW(myURL);
 		yield return his_get;
 		

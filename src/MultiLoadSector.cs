@@ -223,5 +223,10 @@ public class MultiLoadSector : MonoBehaviour
             // Reset last so another tile cannot see a leftover confirmation.
             GameManager.isConfirmed = false;
         }
+        else
+        {
+            GameManager.squareName = null;
+            GameManager.isConfirmed = false;
+        }
     }
 }

@@ -1507,7 +1507,7 @@ public class Scenarios : MonoBehaviour
 				}else{
 					// No prerequisite, so the row is taken directly. currentPreReq is not assigned
 					// here and keeps the null it holds at start and after each clear, so
-					// acceptance writes no flag for these rows.
+					// acceptance writes no prerequisite flag for these rows.
 					currentScenarioIndex = scenarioNumber;
 
 					currentScenario = scenarioName [currentScenarioIndex];
@@ -1537,11 +1537,13 @@ public class Scenarios : MonoBehaviour
 			scenarioPanel.SetActive (true);
 		}
 
-		// Bad rows need at least 50000 money. Below that amount the method returns before clearing
-		// any flag, playing a sound or writing the prompt text.
+		// Bad rows need at least 50000 money. Below that amount the row is dropped and the panel
+		// closed again, before any flag is cleared, sound played or prompt written.
 		if (GoodBad [currentScenarioIndex] == "Bad") {
 			if(gameManager.GetComponent<GameManager>().money<50000)
 			{
+				scenarioPanel.SetActive (false);
+				ResetScenario ();
 				return;
 			}
 
@@ -1608,11 +1610,13 @@ public class Scenarios : MonoBehaviour
 		// The prerequisite is stored under its own name, which is exactly what Update's
 		// PlayerPrefs check compares against. Because PlayerPrefs persists between sessions, the
 		// requirement stays met later even without the scene object. Rows with no prerequisite
-		// leave this null and skip it.
+		// leave this null and skip it. The event itself is stored the same way, so that events
+		// whose prerequisite is this one, such as SECAudit after CooktheBooks, can follow.
 		if (currentPreReq != null && currentPreReq != string.Empty) {
 			PlayerPrefs.SetString (currentPreReq, currentPreReq);
 
 		}
+		PlayerPrefs.SetString (currentScenario, currentScenario);
 		// The follow-up text decides whether the panel appears, and FollowUpImage gets the same
 		// sprite-and-alpha treatment as the scenario image.
 		if (currentFollowUp != string.Empty) {
@@ -1666,9 +1670,11 @@ public class Scenarios : MonoBehaviour
 			GameObject.Find ("MultiplayerLogo").GetComponent<AudioSource> ().Play ();
 		}
 
-		// Each line reads only its own field, so the order of the two updates does not matter. For
-		// example, money 100000 with effect 0.20 becomes 80000, and rate 400 with effect -0.05
-		// becomes 380.
+		// The changes are taken before the updates, for the message below. Each line reads only its
+		// own field, so the order of the two updates does not matter. For example, money 100000
+		// with effect 0.20 becomes 80000, and rate 400 with effect -0.05 becomes 380.
+		double moneyChange = -(gameManager.GetComponent<GameManager> ().money * currentMoneyEffect);
+		float rateChange = gameManager.GetComponent<GameManager> ().rate * currentRateEffect;
 		gameManager.GetComponent<GameManager> ().money -= (gameManager.GetComponent<GameManager> ().money * currentMoneyEffect);
 		// With rate 0 the product is zero and the rate never changes, which matches Update's
 		// refusal to roll while the rate is 0.
@@ -1676,8 +1682,8 @@ public class Scenarios : MonoBehaviour
 
 		// The "n2" format gives two decimals with group separators. The trailing 10 is passed
 		// through to ActivateMessageBox unchanged.
-		gameManager.GetComponent<GameManager> ().ActivateMessageBox ("Your money changed by : " + (-(gameManager.GetComponent<GameManager> ().money * currentMoneyEffect)).ToString ("n2") +
-			" and your rate changed by :" + (gameManager.GetComponent<GameManager> ().rate * currentRateEffect).ToString ("n2"), 10);
+		gameManager.GetComponent<GameManager> ().ActivateMessageBox ("Your money changed by : " + moneyChange.ToString ("n2") +
+			" and your rate changed by :" + rateChange.ToString ("n2"), 10);
 
         //reset values
         currentScenario = string.Empty;

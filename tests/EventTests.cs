@@ -38,11 +38,13 @@ public class EventTests
 		double money = gm.money;
 		float rate = gm.rate;
 		float moneyEffect = Scenarios.currentMoneyEffect, rateEffect = Scenarios.currentRateEffect;
-		string followUp = Scenarios.currentFollowUp;
+		string followUp = Scenarios.currentFollowUp, scenario = Scenarios.currentScenario;
 		Game.Do("call Scenarios ImplementScenario", "close \"Scenario Panel\"");
 		Assert.Equal(money - money * moneyEffect, gm.money, 100.0);
 		Assert.Equal(rate + rate * rateEffect, gm.rate, 0.01);
-		Assert.StartsWith("Your money changed by : ", Text("Messages Text"));
+		Assert.Equal("Your money changed by : " + (-(money * moneyEffect)).ToString("n2") + " and your rate changed by :" + (rate * rateEffect).ToString("n2"),
+			Text("Messages Text"));
+		Assert.Equal(scenario, PlayerPrefs.GetString(scenario));
 		Assert.Equal(followUp != "", GameObject.Find("FollowUp Panel"));
 		Assert.Equal(-1, Scenarios.currentScenarioIndex);
 
@@ -52,6 +54,20 @@ public class EventTests
 		Game.Do("call Scenarios ResetScenario", "close \"Scenario Panel\"");
 		Assert.Equal(-1, Scenarios.currentScenarioIndex);
 		Assert.Equal(money + 20 * 2, gm.money, 100.0);
+	}
+
+	[Fact]
+	public void NoBadEventShowsBelow50000()
+	{
+		string name, prefs;
+		GameManager gm = Earning(1000, out name, out prefs);
+		while (gm.money < 50000) {
+			Game.Wait(1 / 30f);
+			if (GameObject.Find("Scenario Panel")) {
+				Assert.Equal(Scenarios.currentScenarioText, Text("Scenario Panel Text"));
+				Game.Do("call Scenarios ResetScenario", "close \"Scenario Panel\"");
+			}
+		}
 	}
 
 	[Fact]
@@ -123,12 +139,15 @@ public class EventTests
 			"call GameManager InactivateConfirmPanel", "open \"Buildings Panel\"", "call \"Buy Farm\" setBuilding", "click Ground6",
 			"call GameManager Confirm", "call GameManager InactivateConfirmPanel");
 		Game.Ask("addMessage.php?Name=" + name + "&message=TakeOver_rival_Farm_Ground6");
+		PlayerPrefs.SetInt("FarmInsurance", 1);
 		Game.Resume(prefs);
 		Assert.Equal("Farm was taken over by rival! While you made some money from the sale your earning rate decreased.  Take Revenge?",
 			Text("MultiPanel Text"));
 		Game.Wait(0.1f);
 		Assert.Null(GameObject.Find("Farm"));
 		Assert.Equal("", PlayerPrefs.GetString("Ground6"));
+		Assert.True(Game.Get<LoadSector>("Ground6").isEmpty);
+		Assert.Equal(0, PlayerPrefs.GetInt("FarmInsurance"));
 		Game.Do("call GameManager SetRevenge", "wait 0.3");
 		Assert.Equal("Multiplayer", Host.scene);
 		Assert.Equal("rival", PlayerPrefs.GetString("target"));

@@ -101,6 +101,12 @@ public class LandingTests
 		Game.Do("open \"Buildings Panel\"", "call \"Buy Farm\" setBuilding", "open \"Buildings Panel\"", "call GameManager ResetBuilding", "close \"Buildings Panel\"");
 		Assert.Null(ChooseBuilding.currentBuilding);
 		Assert.Equal(Color.white, Game.Get<SpriteRenderer>("Ground7").color);
+
+		Game.Do("open \"Buildings Panel\"", "call \"Buy Farm\" setBuilding", "click Ground46", "call GameManager Confirm",
+			"call GameManager InactivateConfirmPanel", "wait 0.5");
+		Assert.Null(GameObject.Find("Farm"));
+		Assert.Null(GameManager.squareName);
+		Assert.False(GameManager.isConfirmed);
 	}
 
 	[Fact]
@@ -165,12 +171,13 @@ public class LandingTests
 		Game.Do("call GameManager InsureBuilding");
 		Assert.Equal("You have already insured this business.", Message());
 
-		double money = gm.money;
+		double money = gm.money, worth = gm.netWorth;
 		Game.Do("call GameManager ActivateConfirmPanelForBuildingSale", "call GameManager InActivateActionPanel");
 		Assert.Equal("Are you sure you want to sell this building? You will get 40,000 back", Text("ConfirmPanel Text"));
 		Game.Do("call GameManager Confirm", "call GameManager InactivateConfirmPanel", "wait 0.5");
 		Assert.Equal(money + 40000, gm.money, 100.0);
 		Assert.Equal(0.875, gm.rate, 3);
+		Assert.Equal(worth - 10000, gm.netWorth, 1.0);
 		Assert.Null(GameObject.Find("GasStation"));
 		Assert.True(Game.Get<LoadSector>("Ground5").isEmpty);
 		Assert.Equal("0", Game.Ask("getItem.php?name=" + name + "&column=GasStation"));
@@ -220,6 +227,7 @@ public class LandingTests
 		Game.Do("call GameManager Confirm", "call GameManager InactivateConfirmPanel");
 		Assert.Equal("demofinished", PlayerPrefs.GetString("demofinished"));
 		Assert.False(GameObject.Find("Skip Demo"));
+		Assert.True(GameObject.Find("Farm").GetComponent<PolygonCollider2D>().enabled);
 
 		Game.NewPlayer(out prefs, false);
 		Game.Do("call GameManager SkipDemo");

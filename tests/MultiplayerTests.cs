@@ -96,6 +96,7 @@ public class MultiplayerTests
 		Game.Do("call GameManager Sabotage");
 		Assert.Equal("Sorry you don't have enough money for this", Text("Messages Text"));
 		Assert.True(GameObject.Find("GasStation"));
+		Assert.False(GameObject.Find("GoBack Panel"));
 
 		gm = Visit(250000, 200);
 		Game.Do("call ActionLogo ToggleAction", "click GasStation", "wait 0.3");

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -50,5 +52,32 @@ public class RegisterTests
 		Assert.Contains("Username Panel Text: Username taken, choose another...", screen);
 		Assert.Contains("Open panels: Username Panel", screen);
 		Assert.Equal("", PlayerPrefs.GetString("pName"));
+	}
+
+	[Fact]
+	public void ANameWithAnAmpersandIsKeptWhole()
+	{
+		string prefs = Game.NewPrefs();
+		string name = Path.GetFileNameWithoutExtension(prefs) + "&co";
+		Game.Start(prefs);
+		Game.Do("type \"Name Field\" " + name, "call GameManager AssignTentativeName", "wait 0.5");
+		string escaped = Uri.EscapeDataString(name);
+		Assert.Equal("1", Game.Ask("checkUser.php?Name=" + escaped));
+		Game.Ask("addMoney.php?Name=" + escaped + "&Value=777000");
+		Assert.Equal(777000, Game.Resume(prefs).money);
+	}
+
+	[Fact]
+	public void ARegistrationThatFailsCanBeTriedAgain()
+	{
+		string prefs = Game.NewPrefs();
+		string name = Path.GetFileNameWithoutExtension(prefs);
+		Game.Start(prefs);
+		Game.Do("type \"Name Field\" " + name, "call GameManager AssignTentativeName");
+		Game.Ask("addUser.php?Name=" + name);
+		Game.Do("wait 0.5");
+		Assert.Equal("", PlayerPrefs.GetString("pName"));
+		Game.Do("type \"Name Field\" " + name + "b", "call GameManager AssignTentativeName", "wait 0.5");
+		Assert.Equal(name + "b", PlayerPrefs.GetString("pName"));
 	}
 }

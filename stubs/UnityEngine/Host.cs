@@ -118,8 +118,14 @@ namespace UnityEngine
 			return go;
 		}
 
+		// OnDestroy for the behaviours that woke, then the object and its children are gone.
 		static void Kill(GameObject go)
 		{
+			foreach (Component c in go.components.ToArray()) {
+				if (c is MonoBehaviour b && b.awoken && !b.destroyed) {
+					Call(b, "OnDestroy");
+				}
+			}
 			go.destroyed = true;
 			foreach (Component c in go.components) {
 				c.destroyed = true;
