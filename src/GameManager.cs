@@ -491,7 +491,7 @@ public class GameManager : MonoBehaviour {
 			}
 			//Update UI
 			if(Time.time - lastUpdate >= 4){
-				double o = (double)money;
+				double o = money;
 				if(money >= 1000000000){
 					o=o/1000000000;
 					moneyText.text = o.ToString ("n2") + "Bill";
@@ -543,7 +543,7 @@ public class GameManager : MonoBehaviour {
 
 			if(buildingName == itemArray[i]){
 
-				return itemNameArray[i].ToString();
+				return itemNameArray[i];
 			}
 
 		}
@@ -633,7 +633,7 @@ public class GameManager : MonoBehaviour {
 				netWorth = netWorth - (ReturnCost (sellingBuilding) * .35);
 				moneyAnimator.SetTrigger("Blink");
 				rate = rate + (ReturnCost (sellingBuilding) * .35f / dividingRate);
-				ActivateMessageBox ("You have upgraded the business. Money: -" + (ReturnCost (sellingBuilding) * .35).ToString("n2") + " Rate: +" + ((ReturnCost (sellingBuilding) * .35 / dividingRate)*1d).ToString ("n2"),10);
+				ActivateMessageBox ("You have upgraded the business. Money: -" + (ReturnCost (sellingBuilding) * .35).ToString("n2") + " Rate: +" + (ReturnCost (sellingBuilding) * .35 / dividingRate).ToString ("n2"),10);
 
 		}
 	}
@@ -682,7 +682,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			if(int.Parse(hs_get.text.ToString().Trim())==111){
+			if(int.Parse(hs_get.text.Trim())==111){
 				print ("user created");
 				playerName = tentUser;
 				playerNameText.GetComponent<Text> ().text = playerName;
@@ -708,7 +708,7 @@ public class GameManager : MonoBehaviour {
 			print("There was an error getting data " + hs_get.error);
 		} else {
 			print (hs_get.text);
-			if(int.Parse(hs_get.text.ToString().Trim())==1){
+			if(int.Parse(hs_get.text.Trim())==1){
 				print ("not unique");
 
 				userNamePanel.GetComponentInChildren<Text> ().text = "Username taken, choose another...";
@@ -1007,7 +1007,7 @@ public class GameManager : MonoBehaviour {
 			moneyText.text = "ERROR";
 			
 		} else {
-			string mon = hs_get.text.ToString();
+			string mon = hs_get.text;
 			print ("mon = " + mon);
 			money = double.Parse(mon);
 			moneyText.text = hs_get.text;
@@ -1024,7 +1024,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			timeDiff = int.Parse(hs_get.text.ToString().Trim());
+			timeDiff = int.Parse(hs_get.text.Trim());
 			if(adFinished){
 				ActivateMessageBox("Welcome Back!, you've earned $"+(timeDiff*rate*.10).ToString("n2")+" while you were away",10);
 				money = money + (timeDiff*rate*.10);
@@ -1042,7 +1042,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			tRate = float.Parse(hs_get.text.ToString().Trim());
+			tRate = float.Parse(hs_get.text.Trim());
 			rate = tRate;
 			numberLoaded++;
 			oldRate = rate;
@@ -1059,7 +1059,7 @@ public class GameManager : MonoBehaviour {
 			print("There was an error getting data " + hs_get.error);
 		} else {
 			double tNet;
-			tNet = double.Parse(hs_get.text.ToString().Trim());
+			tNet = double.Parse(hs_get.text.Trim());
 			netWorth = tNet;
 			print ("screen single, after getting data rate is :" + rate);
 			numberLoaded++;
@@ -1076,7 +1076,7 @@ public class GameManager : MonoBehaviour {
 			print("There was an error getting data " + hs_get.error);
 		} else {
 			int tempLevel;
-			tempLevel = int.Parse(hs_get.text.ToString().Trim());
+			tempLevel = int.Parse(hs_get.text.Trim());
 			level = tempLevel;
 			numberLoaded++;
 		}
@@ -1093,7 +1093,7 @@ public class GameManager : MonoBehaviour {
 			print("There was an error getting data " + hs_get.error);
 		} else {
 			int tempBailouts;
-			tempBailouts = int.Parse(hs_get.text.ToString().Trim());
+			tempBailouts = int.Parse(hs_get.text.Trim());
 			bailouts = tempBailouts;
 			bailoutsText.text = hs_get.text;
 			numberLoaded++;
@@ -1110,7 +1110,7 @@ public class GameManager : MonoBehaviour {
 			print("There was an error getting data " + hs_get.error);
 		} else {
 			int tempAdClicks;
-			tempAdClicks = int.Parse(hs_get.text.ToString().Trim());
+			tempAdClicks = int.Parse(hs_get.text.Trim());
 			adClicks = tempAdClicks;
 			PlayerPrefs.SetInt("clicks",adClicks);
 		}
@@ -1125,7 +1125,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			quantity = int.Parse(hs_get.text.ToString().Trim());
+			quantity = int.Parse(hs_get.text.Trim());
 		}
 	}
 	

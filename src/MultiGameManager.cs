@@ -228,8 +228,8 @@ public class MultiGameManager : MonoBehaviour {
 			netWorth = netWorth - (ReturnCost(sellingBuilding)*0.8);
 			targetMoney = targetMoney + (ReturnCost(sellingBuilding)*0.8);
 			targetNetWorth = targetNetWorth + (ReturnCost(sellingBuilding)*0.8);
-			rate = rate + ((float)ReturnCost(sellingBuilding)*0.8f)/dividingRate;
-			targetRate = targetRate - ((float)ReturnCost(sellingBuilding)*0.8f)/dividingRate;
+			rate = rate + (ReturnCost(sellingBuilding)*0.8f)/dividingRate;
+			targetRate = targetRate - (ReturnCost(sellingBuilding)*0.8f)/dividingRate;
 			StartCoroutine(this.AddItem(targetPlayerName,sellingBuilding,0));
 			StartCoroutine(this.AddToMap(targetPlayerName,sellingBuildingSquare, string.Empty));
 
@@ -258,8 +258,8 @@ public class MultiGameManager : MonoBehaviour {
 			GameObject.Find("Action Panel").SetActive(false);
 			money = money - (ReturnCost(sellingBuilding)*0.35);
 			netWorth = netWorth - (ReturnCost(sellingBuilding)*0.35);
-			rate = rate + ((float)ReturnCost(sellingBuilding)*0.35f)/dividingRate;
-			targetRate = targetRate - ((float)ReturnCost(sellingBuilding)*0.35f)/dividingRate;
+			rate = rate + (ReturnCost(sellingBuilding)*0.35f)/dividingRate;
+			targetRate = targetRate - (ReturnCost(sellingBuilding)*0.35f)/dividingRate;
 			ActivateMessageBox("You sabotaged a business! How could you?!",10);
 			StartCoroutine(this.AddMessage(targetPlayerName,"Sabotage",playerName,sellingBuilding,sellingBuildingSquare));
 			StartCoroutine(this.AddVisited(targetPlayerName));
@@ -280,9 +280,9 @@ public class MultiGameManager : MonoBehaviour {
 			GameObject.Find("Action Panel").SetActive(false);
 			money = money - (ReturnCost(sellingBuilding)*0.25);
 			netWorth = netWorth - (ReturnCost(sellingBuilding)*0.25);
-			rate = rate + ((float)ReturnCost(sellingBuilding)*0.25f)/dividingRate;
-			targetRate = targetRate + ((float)ReturnCost(sellingBuilding)*0.25f)/dividingRate;
-			ActivateMessageBox("You entered a Joint Venture increasing your earnings rate by: "+((float)ReturnCost(sellingBuilding)*0.25f)/dividingRate,10);
+			rate = rate + (ReturnCost(sellingBuilding)*0.25f)/dividingRate;
+			targetRate = targetRate + (ReturnCost(sellingBuilding)*0.25f)/dividingRate;
+			ActivateMessageBox("You entered a Joint Venture increasing your earnings rate by: "+(ReturnCost(sellingBuilding)*0.25f)/dividingRate,10);
 			StartCoroutine(this.AddMessage(targetPlayerName,"JointVenture",playerName,sellingBuilding,sellingBuildingSquare));
 			StartCoroutine(this.AddVisited(targetPlayerName));
 			GameObject.Find("MoneyText").GetComponent<Animator>().SetTrigger("Blink");
@@ -355,8 +355,8 @@ public class MultiGameManager : MonoBehaviour {
 			PlayerPrefs.SetInt(sellingBuilding+"Upgrade",1);
 			money = money - (ReturnCost(sellingBuilding)*0.35);
 			moneyAnimator.SetTrigger("Blink");
-			rate = rate + ((float)ReturnCost(sellingBuilding)*0.35f)/dividingRate;
-			ActivateMessageBox("You have upgraded the building. Money: -"+(ReturnCost(sellingBuilding)*0.35).ToString("n2")+" Rate: +"+((double)ReturnCost(sellingBuilding)*0.35/dividingRate*1).ToString("n2"),10);
+			rate = rate + (ReturnCost(sellingBuilding)*0.35f)/dividingRate;
+			ActivateMessageBox("You have upgraded the building. Money: -"+(ReturnCost(sellingBuilding)*0.35).ToString("n2")+" Rate: +"+(ReturnCost(sellingBuilding)*0.35/dividingRate).ToString("n2"),10);
 		}
 	}//upgradebuilding
 

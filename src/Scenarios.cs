@@ -1489,10 +1489,9 @@ public class Scenarios : MonoBehaviour
 
 						currentScenario = scenarioName [currentScenarioIndex];
 						currentScenarioText = scenarioText [currentScenarioIndex];
-						// Multiplying by 1f leaves the value unchanged; ImplementScenario reloads
-						// both effects from the tables in any case.
-						currentMoneyEffect = scenarioMoney [currentScenarioIndex]*1f;
-						currentRateEffect = scenarioRate [currentScenarioIndex]*1f;
+						// ImplementScenario reloads both effects from the tables in any case.
+						currentMoneyEffect = scenarioMoney [currentScenarioIndex];
+						currentRateEffect = scenarioRate [currentScenarioIndex];
 						currentFollowUp = followUp [currentScenarioIndex];
 						currentRemoves = removes [currentScenarioIndex];
 						// Throws if prereqSprites is shorter than the chosen index, so that array
@@ -1512,8 +1511,8 @@ public class Scenarios : MonoBehaviour
 
 					currentScenario = scenarioName [currentScenarioIndex];
 					currentScenarioText = scenarioText [currentScenarioIndex];
-					currentMoneyEffect = scenarioMoney [currentScenarioIndex]*1f;
-					currentRateEffect = scenarioRate [currentScenarioIndex]*1f;
+					currentMoneyEffect = scenarioMoney [currentScenarioIndex];
+					currentRateEffect = scenarioRate [currentScenarioIndex];
 					currentFollowUp = followUp [currentScenarioIndex];
 					currentRemoves = removes [currentScenarioIndex];
 					currentScenarioSprite = prereqSprites [currentScenarioIndex];
