@@ -1034,7 +1034,6 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetRate() {
 		value = "Rate";
-		float tRate;
 		myURL = "http://www.game-server.example/displayValues.php?name="+ WWW.EscapeURL(playerName) + "&value=" + value;
 		WWW hs_get = new WWW(myURL);
 		yield return hs_get;
@@ -1042,8 +1041,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			tRate = float.Parse(hs_get.text.Trim());
-			rate = tRate;
+			rate = float.Parse(hs_get.text.Trim());
 			numberLoaded++;
 			oldRate = rate;
 		}
@@ -1058,9 +1056,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			double tNet;
-			tNet = double.Parse(hs_get.text.Trim());
-			netWorth = tNet;
+			netWorth = double.Parse(hs_get.text.Trim());
 			print ("screen single, after getting data rate is :" + rate);
 			numberLoaded++;
 		}
@@ -1075,9 +1071,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			int tempLevel;
-			tempLevel = int.Parse(hs_get.text.Trim());
-			level = tempLevel;
+			level = int.Parse(hs_get.text.Trim());
 			numberLoaded++;
 		}
 	}
@@ -1092,9 +1086,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			int tempBailouts;
-			tempBailouts = int.Parse(hs_get.text.Trim());
-			bailouts = tempBailouts;
+			bailouts = int.Parse(hs_get.text.Trim());
 			bailoutsText.text = hs_get.text;
 			numberLoaded++;
 		}
@@ -1109,9 +1101,7 @@ public class GameManager : MonoBehaviour {
 		{
 			print("There was an error getting data " + hs_get.error);
 		} else {
-			int tempAdClicks;
-			tempAdClicks = int.Parse(hs_get.text.Trim());
-			adClicks = tempAdClicks;
+			adClicks = int.Parse(hs_get.text.Trim());
 			PlayerPrefs.SetInt("clicks",adClicks);
 		}
 	}
