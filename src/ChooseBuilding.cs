@@ -39,9 +39,6 @@ public class ChooseBuilding : MonoBehaviour {
 
 		buildingNameText = GetComponentInChildren<Text> ().text;
 
-	
-		dividingRate = GameManager.dividingRate;
-
 	}
 
 	/// <summary>
@@ -91,8 +88,7 @@ public class ChooseBuilding : MonoBehaviour {
 
 		    currentArrayBuildingName = buildingNameText;
 
-		// Bound of 8 matches the array length; adding a building means updating it.
-		for(int i = 0; i < 8; i++) {
+		for(int i = 0; i < names.Length; i++) {
 
 		// Trim allows the label text to carry padding spaces.
 		if (currentArrayBuildingName.Trim() == names[i]) {
