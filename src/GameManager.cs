@@ -491,13 +491,13 @@ public class GameManager : MonoBehaviour {
 			}
 			//Update UI
 			if(Time.time - lastUpdate >= 4){
-				double o = money;
+				double shownMoney = money;
 				if(money >= 1000000000){
-					o=o/1000000000;
-					moneyText.text = o.ToString ("n2") + "Bill";
+					shownMoney=shownMoney/1000000000;
+					moneyText.text = shownMoney.ToString ("n2") + "Bill";
 				} else if(money >= 1000000){
-					o = o/1000000;
-					moneyText.text = o.ToString ("n2") + "Mill";
+					shownMoney = shownMoney/1000000;
+					moneyText.text = shownMoney.ToString ("n2") + "Mill";
 				} else
 					moneyText.text = money.ToString ("n0");
 				bailoutsText.text = bailouts.ToString ();
@@ -1234,14 +1234,14 @@ public class GameManager : MonoBehaviour {
 	public IEnumerator FillMap() {
 		buildingsDB = null;
 		myURL = "http://www.game-server.example/fillMap.php?name=" + WWW.EscapeURL(playerName);
-		WWW has_get = new WWW(myURL);
-		yield return has_get;
-		if(has_get.error != null)
+		WWW hs_get = new WWW(myURL);
+		yield return hs_get;
+		if(hs_get.error != null)
 		{
-			print("There was an error getting data " + has_get.error);
+			print("There was an error getting data " + hs_get.error);
 			
 		} else {
-			buildingsDB = has_get.text.Split(delimits);
+			buildingsDB = hs_get.text.Split(delimits);
 			numberLoaded++;
 		}
 	}
@@ -1249,13 +1249,13 @@ public class GameManager : MonoBehaviour {
 	public IEnumerator GetMessage() {
 		messageArray = null;
 		myURL = "http://www.game-server.example/displayValues.php?name=" + WWW.EscapeURL(playerName) + "&value=Message";
-		WWW has_get = new WWW(myURL);
-		yield return has_get;
-		if(has_get.error != null)
+		WWW hs_get = new WWW(myURL);
+		yield return hs_get;
+		if(hs_get.error != null)
 		{
-			print("There was an error getting data " + has_get.error);
+			print("There was an error getting data " + hs_get.error);
 		} else {
-			messageArray = has_get.text.Split(delimits);
+			messageArray = hs_get.text.Split(delimits);
 			print ("messageArray has "+ messageArray.Length + " elements");
 			numberLoaded++;
 		}
@@ -1263,13 +1263,13 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator GetReferred() {
 		myURL = "http://www.game-server.example/displayValues.php?name=" + WWW.EscapeURL(playerName) + "&value=Referred";
-		WWW tas_get = new WWW(myURL);
-		yield return tas_get;
-		if(tas_get.error != null)
+		WWW hs_get = new WWW(myURL);
+		yield return hs_get;
+		if(hs_get.error != null)
 		{
-			print("There was an error getting data " + tas_get.error);
+			print("There was an error getting data " + hs_get.error);
 		} else {
-			string referred = tas_get.text;
+			string referred = hs_get.text;
 			if(referred.Length > 1){
 					PlayerPrefs.SetInt ("Referred",1);
 					money = money + 250000;

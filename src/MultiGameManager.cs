@@ -57,7 +57,7 @@ public class MultiGameManager : MonoBehaviour {
 
 	public float targetRate;
 	public bool isInsured;
-	private bool gotItemIsnurance;
+	private bool gotItemInsurance;
 
 	private char[] delimits = {' ', '\n', '\t'};
 
@@ -75,7 +75,7 @@ public class MultiGameManager : MonoBehaviour {
 	}
 
 	void Start () {
-		gotItemIsnurance = false;
+		gotItemInsurance = false;
 		tentativeName = null;
 
 		targetPlayerName = PlayerPrefs.GetString("target").Trim();
@@ -118,13 +118,13 @@ public class MultiGameManager : MonoBehaviour {
 		}
 		if(playerName!=null&&playerName!=string.Empty){
 			if(Time.time-lastUpdate>=4){
-				double a = money;
+				double shownMoney = money;
 				if(money>=1000000000){
-					a = a/1000000000;
-					moneyText.text = (a.ToString("n2")+"Bill");
+					shownMoney = shownMoney/1000000000;
+					moneyText.text = (shownMoney.ToString("n2")+"Bill");
 				}else if(money>=1000000){
-					a = a/1000000;
-					moneyText.text = (a.ToString("n2")+"Mill");
+					shownMoney = shownMoney/1000000;
+					moneyText.text = (shownMoney.ToString("n2")+"Mill");
 				}else{
 					moneyText.text = (money.ToString("n0"));
 				}
@@ -825,7 +825,7 @@ if(money>1000000000000){
 
 		}//else
 		print(isInsured);
-		gotItemIsnurance = true;
+		gotItemInsurance = true;
 	}//getmultiitem
 
 	public IEnumerator GetItem(string itemName){
@@ -848,12 +848,12 @@ if(money>1000000000000){
 		MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 		byte[] hashBytes = md5.ComputeHash(bytes);
 		
-		string hasString = string.Empty;
+		string hashString = string.Empty;
 		
 		for( int x=0; x < hashBytes.Length; x++){
-			hasString += System.Convert.ToString(hashBytes[x],16).PadLeft(2,'0');
+			hashString += System.Convert.ToString(hashBytes[x],16).PadLeft(2,'0');
 		}//for
-		return hasString.PadLeft(32,'0');
+		return hashString.PadLeft(32,'0');
 	}
 
 	//CONFIRMPANEL
@@ -938,13 +938,13 @@ if(money>1000000000000){
 		playerNameText.GetComponent<Text>().text = "Targetplayer: "+targetPlayerName;
 		print(targetPlayerName + netWorth);
 		myURL = "http://game-server.example/fillMap.php?name="+WWW.EscapeURL(targetPlayerName);
-		WWW his_get = new WWW(myURL);
-		yield return his_get;
+		WWW hs_get = new WWW(myURL);
+		yield return hs_get;
 		
-		if(his_get.error != null){
-			print("There was an error getting data "+his_get.error);
+		if(hs_get.error != null){
+			print("There was an error getting data "+hs_get.error);
 		}else{
-			targetBuildingsDB = his_get.text.Split(delimits);
+			targetBuildingsDB = hs_get.text.Split(delimits);
 			print("targetbuildingsDB has " + targetBuildingsDB.Length+" elements");
 			numberLoaded++;
 			print(playerName);

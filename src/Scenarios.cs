@@ -54,7 +54,7 @@ public class Scenarios : MonoBehaviour
 	/// White tint whose alpha is switched to show or hide the scenario and follow-up images; Start
 	/// initialises it as white with zero alpha, and the panel methods change only its alpha.
 	/// </summary>
-	private Color zeroAlpha;
+	private Color imageTint;
 
 	/// <summary>
 	/// Overwritten on every frame that passes Update's gate; only values below GoodBad.Length
@@ -1401,8 +1401,8 @@ public class Scenarios : MonoBehaviour
 		print ("moneyeff "+scenarioMoney.Length);
 		print ("rateeff "+scenarioRate.Length);
 		// Builds a white tint with zero alpha, the hidden state for the event images.
-		zeroAlpha = Color.white;
-		zeroAlpha.a = 0;
+		imageTint = Color.white;
+		imageTint.a = 0;
 
 		// GameObject.Find returns only active objects, so the GameManager object must be active
 		// when Start runs for the later GetComponent calls to have an object to work on.
@@ -1576,14 +1576,14 @@ public class Scenarios : MonoBehaviour
 		// With a sprite, the image is given the sprite and raised alpha so it shows.
 		if (prereq != null) {
 			GameObject.Find ("ScenarioImage").GetComponent<Image> ().sprite = prereq;
-			zeroAlpha.a = 255;
-			GameObject.Find ("ScenarioImage").GetComponent<Image> ().color = zeroAlpha;
+			imageTint.a = 255;
+			GameObject.Find ("ScenarioImage").GetComponent<Image> ().color = imageTint;
 		} else {
 			// Without a sprite, the null sprite is still assigned and alpha 0 makes the image
 			// invisible rather than a blank box.
 			GameObject.Find ("ScenarioImage").GetComponent<Image> ().sprite = prereq;
-			zeroAlpha.a = 0;
-			GameObject.Find ("ScenarioImage").GetComponent<Image> ().color = zeroAlpha;
+			imageTint.a = 0;
+			GameObject.Find ("ScenarioImage").GetComponent<Image> ().color = imageTint;
 		}
 
 
@@ -1628,12 +1628,12 @@ public class Scenarios : MonoBehaviour
 			// through alpha.
 			if (currentScenarioSprite != null) {
 				GameObject.Find ("FollowUpImage").GetComponent<Image> ().sprite = currentScenarioSprite;
-				zeroAlpha.a = 255;
-				GameObject.Find ("FollowUpImage").GetComponent<Image> ().color = zeroAlpha;
+				imageTint.a = 255;
+				GameObject.Find ("FollowUpImage").GetComponent<Image> ().color = imageTint;
 			} else {
 				GameObject.Find ("FollowUpImage").GetComponent<Image> ().sprite = currentScenarioSprite;
-				zeroAlpha.a = 0;
-				GameObject.Find ("FollowUpImage").GetComponent<Image> ().color = zeroAlpha;
+				imageTint.a = 0;
+				GameObject.Find ("FollowUpImage").GetComponent<Image> ().color = imageTint;
 			}
 		} else {
 			// With no follow-up text the panel is hidden, so a follow-up left open from an earlier
