@@ -197,8 +197,7 @@ public class LoadSector : MonoBehaviour {
 			building.name = buildingName;
 			building.AddComponent<Building>();
 			building.GetComponent<Building>().square = gameObject;
-			// isEmpty is true inside this guard, so this always sets it false.
-			isEmpty = !isEmpty;
+			isEmpty = false;
 			MakeFull ();
 
 			// With cost 1500 and rate 2.5 in an en-US culture, this reads "Money: -1,500, Earning
