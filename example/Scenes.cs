@@ -63,11 +63,6 @@ public static class Scenes
 		return go.AddComponent<Animator>();
 	}
 
-	static InputField Field(string name, GameObject parent)
-	{
-		return With<InputField>(name, parent);
-	}
-
 	// The parts both scenes share, handed to their game manager's fields of the same names.
 	class Hud
 	{
@@ -98,7 +93,7 @@ public static class Scenes
 		hud.adPanel = Panel("Ad Panel");
 		hud.loadingPanel = Panel("Loading", false, "Loading...");
 		hud.userNamePanel = Panel("Username Panel", true, "Choose a username");
-		hud.inputNameField = Field("Name Field", hud.userNamePanel);
+		hud.inputNameField = With<InputField>("Name Field", hud.userNamePanel);
 		hud.actionPanel = Panel("Action Panel");
 		With<Image>("ActionImage", hud.actionPanel);
 		foreach (string option in options) {
@@ -166,9 +161,9 @@ public static class Scenes
 		GameObject gift = Panel("Gift Panel");
 		Gift giftSections = gift.AddComponent<Gift>();
 		giftSections.referSection = Make("Refer Section", gift);
-		gm.referEmail = Field("Email Field", giftSections.referSection);
+		gm.referEmail = With<InputField>("Email Field", giftSections.referSection);
 		giftSections.giftSection = Make("Gift Section", gift);
-		gm.friend = Field("Friend Field", giftSections.giftSection);
+		gm.friend = With<InputField>("Friend Field", giftSections.giftSection);
 		giftSections.responseSection = Make("Response Section", gift);
 		Label("Response Text", giftSections.responseSection);
 
